@@ -765,5 +765,68 @@ namespace fms_monitoring
                 MessageBox.Show("Lỗi xuất hóa đơn Excel.", "THỐNG KÊ DỮ LIỆU", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
+
+        //Hỏi và xuất dữ liệu ra file Excel
+        private void ThreadQuestionExportData(SaveFileDialog save)
+        {
+            ExportExcel(save, "Xuất dữ liệu ra file Excel?", "Xuất dữ liệu Excel thành công.", "Lỗi xuất dữ liệu Excel.", worksheet => 1);
+        }
+
+        //Hỏi và xuất hóa đơn ra file Excel
+        private void ThreadQuestionExportInvoice(SaveFileDialog save)
+        {
+            ExportExcel(save, "Xuất hóa đơn ra file Excel?", "Xuất hóa đơn Excel thành công.", "Lỗi xuất hóa đơn Excel.", worksheet =>
+            {
+                worksheet.Cells[1, 1] = "HÓA ĐƠN SỬ DỤNG NƯỚC";
+                worksheet.Cells[2, 1] = "Mã đồng hồ:";
+                worksheet.Cells[2, 2] = dgvDataTable.Rows[0].Cells[1].Value;
+                worksheet.Cells[3, 1] = "Từ ngày:";
+                worksheet.Cells[3, 2] = dtpStartCheckout.Value.Date;
+                worksheet.Cells[4, 1] = "Đến ngày:";
+                worksheet.Cells[4, 2] = dtpEndCheckout.Value.Date;
+                return 6;
+            });
+        }
+
+        //Ghi tiêu đề, tên cột và các dòng của bảng dữ liệu vào file Excel
+        private void ExportExcel(SaveFileDialog save, string question, string success, string error, Func<Excel.Worksheet, int> writeTitle)
+        {
+            if (MessageBox.Show(question, "THỐNG KÊ DỮ LIỆU", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            {
+                return;
+            }
+            if (dgvDataTable.Rows.Count == 0)
+            {
+                MessageBox.Show("Không có dữ liệu để xuất.", "THỐNG KÊ DỮ LIỆU", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            try
+            {
+                Excel.Application excel = new Excel.Application();
+                Excel.Workbook workbook = excel.Workbooks.Add(Type.Missing);
+                Excel.Worksheet worksheet = (Excel.Worksheet)workbook.ActiveSheet;
+                // The title rows come first; the grid's header goes on the row they return.
+                int row = writeTitle(worksheet);
+                for (int j = 0; j < dgvDataTable.Columns.Count; j++)
+                {
+                    worksheet.Cells[row, j + 1] = dgvDataTable.Columns[j].HeaderText;
+                }
+                for (int i = 0; i < dgvDataTable.Rows.Count; i++)
+                {
+                    for (int j = 0; j < dgvDataTable.Columns.Count; j++)
+                    {
+                        worksheet.Cells[row + i + 1, j + 1] = dgvDataTable.Rows[i].Cells[j].Value;
+                    }
+                }
+                workbook.SaveAs(save.FileName);
+                workbook.Close();
+                excel.Quit();
+                MessageBox.Show(success, "THỐNG KÊ DỮ LIỆU", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch
+            {
+                MessageBox.Show(error, "THỐNG KÊ DỮ LIỆU", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
     }
 }
