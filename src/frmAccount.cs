@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using fms_monitoring.Connecting;
 
 namespace fms_monitoring
 {
