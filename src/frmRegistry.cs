@@ -1,6 +1,5 @@
 using Npgsql;
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using fms_monitoring.Connecting;
@@ -22,7 +21,6 @@ namespace fms_monitoring
         private TextBox txtPosition;
         private Button btnRegistry;
         private Button btnExit;
-        private IContainer components = null;
 
         public frmRegistry()
         {
@@ -66,15 +64,6 @@ namespace fms_monitoring
         private void btnExit_Click(object sender, EventArgs e)
         {
             Close();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
