@@ -120,7 +120,7 @@ namespace fms_monitoring
         {
             CRUD.cmd.Parameters.Clear();
             // All five values come from the current row, so the grid must have a current row
-            // before this runs.
+            // before this runs. For an update or a delete, the account is the clicked one.
             CRUD.cmd.Parameters.AddWithValue("account", dgvDataTable.CurrentRow.Cells[0].Value);
             CRUD.cmd.Parameters.AddWithValue("password", dgvDataTable.CurrentRow.Cells[1].Value);
             CRUD.cmd.Parameters.AddWithValue("permission", dgvDataTable.CurrentRow.Cells[2].Value);
@@ -128,7 +128,7 @@ namespace fms_monitoring
             CRUD.cmd.Parameters.AddWithValue("position", dgvDataTable.CurrentRow.Cells[4].Value);
             if (param == "Update" || (param == "Delete" && !string.IsNullOrEmpty(account)))
             {
-                CRUD.cmd.Parameters.AddWithValue("account", account);
+                CRUD.cmd.Parameters["account"].Value = account;
             }
         }
 

@@ -119,6 +119,8 @@ namespace fms_monitoring.Tests
             }
             Assert.Equal(3, Ui.Grid(form).Rows.Count);
 
+            // Moving the current row with the keyboard keeps the clicked account as the one deleted.
+            Ui.Grid(form).CurrentCell = Ui.Grid(form).Rows[0].Cells[0];
             using (Answer answer = new Answer())
             {
                 Ui.Click(form, "btnDelete");
