@@ -134,8 +134,12 @@ namespace fms_monitoring
                                 // The oldest day has nothing below it, so it is measured against
                                 // the last reading of the month before the start month. When that
                                 // lookup found nothing, maxValueLastMonth is 0 and this row shows
-                                // the full meter reading rather than one day's use.
-                                dt.Rows[dt.Rows.Count - 1][3] = Convert.ToDouble(dt.Rows[dt.Rows.Count - 1][3].ToString()) - maxValueLastMonth;
+                                // the full meter reading rather than one day's use. With no day
+                                // rows there is no oldest day, and the grid stays empty.
+                                if (dt.Rows.Count > 0)
+                                {
+                                    dt.Rows[dt.Rows.Count - 1][3] = Convert.ToDouble(dt.Rows[dt.Rows.Count - 1][3].ToString()) - maxValueLastMonth;
+                                }
                             }
 
                             //hiển thị dữ liệu theo Tháng
@@ -156,13 +160,18 @@ namespace fms_monitoring
                                     }
                                     // Example: a January maximum of 3100 with 2950 at the end of
                                     // the year before gives 150 m³ for January.
-                                    dt.Rows[dt.Rows.Count - 1][3] = Convert.ToDouble(dt.Rows[dt.Rows.Count - 1][3].ToString()) - maxValueLastYear;
+                                    if (dt.Rows.Count > 0)
+                                    {
+                                        dt.Rows[dt.Rows.Count - 1][3] = Convert.ToDouble(dt.Rows[dt.Rows.Count - 1][3].ToString()) - maxValueLastYear;
+                                    }
                                 }
                                 else
                                 {
+                                    // The raw monthly maxima bound above are cleared, so the grid
+                                    // shows no reading as a month's use.
+                                    dt.Clear();
                                     MessageBox.Show("Không có dữ liệu tháng trước.", "THỐNG KÊ DỮ LIỆU", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                                    // Returning here skips the result count, but the grid already
-                                    // shows the raw monthly maxima bound above. The continuation
+                                    // Returning here skips the result count. The continuation
                                     // still runs and turns the buttons back on.
                                     return;
                                 }
@@ -245,8 +254,8 @@ namespace fms_monitoring
                                 "ORDER BY ts " +
                                     "DESC LIMIT 100000";
                 // Day view: DISTINCT ON the date with time descending keeps the last volume
-                // reading of each day. The month and year bounds are tested separately, so a range
-                // from Nov 2023 to Feb 2024 matches no month at all.
+                // reading of each day. Year and month are tested together as year * 12 + month, so a
+                // range from Nov 2023 to Feb 2024 keeps all four months.
                 string sql2 = "SELECT " +
                                     "DISTINCT ON((SELECT TO_TIMESTAMP(ts / 1000)) ::DATE) " +
                                     "(SELECT TO_TIMESTAMP (ts/1000)), " +
@@ -260,9 +269,9 @@ namespace fms_monitoring
                                     "AND " +
                                     "(entity_id = (SELECT id FROM device WHERE name = @deviceName))"+
                                     "AND" +
-                                    "(SELECT DATE_PART('month', TO_TIMESTAMP(ts / 1000)) >= " + monthStart.ToString() + ") " +
+                                    "(SELECT DATE_PART('year', TO_TIMESTAMP(ts / 1000)) * 12 + DATE_PART('month', TO_TIMESTAMP(ts / 1000)) >= " + (yearStart * 12 + monthStart).ToString() + ") " +
                                     "AND" +
-                                    "(SELECT DATE_PART('month', TO_TIMESTAMP(ts / 1000)) <= " + monthEnd.ToString() + ") " +
+                                    "(SELECT DATE_PART('year', TO_TIMESTAMP(ts / 1000)) * 12 + DATE_PART('month', TO_TIMESTAMP(ts / 1000)) <= " + (yearEnd * 12 + monthEnd).ToString() + ") " +
                                     "AND" +
                                     "(SELECT DATE_PART('year', TO_TIMESTAMP(ts / 1000)) >= " + yearStart.ToString() + ") " +
                                     "AND" +
@@ -272,14 +281,14 @@ namespace fms_monitoring
                                     "DESC, " +
                                     "(SELECT TO_TIMESTAMP(ts / 1000)) " +
                                     "DESC";
-                // Month view: the maximum dbl_v per calendar month, using only the year bounds.
-                // This works because a cumulative volume's maximum is its month-end value, but any
-                // reading stored only in long_v is ignored.
+                // Month view: the maximum volume (long_v plus dbl_v, as in the other queries) per
+                // calendar month, using only the year bounds. This works because a cumulative
+                // volume's maximum is its month-end value.
                 string sql4 = "SELECT " +
                                     "DATE_TRUNC('mon', TO_TIMESTAMP(ts/1000)) AS truncated_day, " +
                                     "(SELECT name FROM device WHERE name = @deviceName)," +
                                     "(SELECT REPLACE(key, 'volume', 'Thể tích (m³)') AS clnType), " +
-                                    "MAX(dbl_v) AS maxValue " +
+                                    "MAX((SELECT SUM(sum) FROM (VALUES (long_v), (dbl_v)) AS clnSum(sum))) AS maxValue " +
                                 "FROM " +
                                     "ts_kv " +
                                 "WHERE " +
@@ -508,8 +517,8 @@ namespace fms_monitoring
             }
             catch
             {
-                // An empty time and 0 volume mean no reading was found. CheckoutData still uses
-                // them, so the consumption shown becomes the full end reading.
+                // An empty time and 0 volume mean no reading was found. CheckoutData cannot store
+                // the empty time in its time column, so it shows the "no data" warning instead.
                 return ("", 0);
             }
         }
@@ -581,7 +590,7 @@ namespace fms_monitoring
                                             "AND " +
                                             "(entity_id = (SELECT id FROM device WHERE name = @deviceName)) " +
                                             "AND" +
-                                            "(SELECT DATE_PART('month', TO_TIMESTAMP(ts / 1000)) <= " + monthEnd.ToString() + ") " +
+                                            "(SELECT DATE_PART('year', TO_TIMESTAMP(ts / 1000)) * 12 + DATE_PART('month', TO_TIMESTAMP(ts / 1000)) <= " + (yearEnd * 12 + monthEnd).ToString() + ") " +
                                             "AND" +
                                             "(SELECT DATE_PART('year', TO_TIMESTAMP(ts / 1000)) <= " + yearEnd.ToString() + ") " +
                                         "ORDER BY " +

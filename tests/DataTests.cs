@@ -15,11 +15,11 @@ namespace fms_monitoring.Tests
         {
             Ui.Sql("TRUNCATE device, ts_kv");
             Ui.Sql("INSERT INTO device VALUES (gen_random_uuid(), 'DH-B', 'meter-yenbinh'), (gen_random_uuid(), 'DH-A', 'meter-yenbinh'), (gen_random_uuid(), 'GW-1', 'gateway')");
-            // Cumulative volumes of meter DH-A; one flow is stored as an integer (long_v), as ThingsBoard does.
+            // Cumulative volumes of meter DH-A; one flow and one volume are stored as integers (long_v), as ThingsBoard does.
             Ui.Sql("INSERT INTO ts_kv (entity_id, key, ts, long_v, dbl_v) SELECT (SELECT id FROM device WHERE name = 'DH-A'), r.key, EXTRACT(EPOCH FROM r.t::timestamptz) * 1000, r.l, r.d FROM (VALUES " +
-                "('volume', '2025-12-31 12:00', NULL, 1000.0), ('volume', '2026-01-05 12:00', NULL, 1010.0), ('volume', '2026-10-31 12:00', NULL, 1300.0), " +
+                "('volume', '2025-11-30 12:00', NULL, 990.0), ('volume', '2025-12-31 12:00', NULL, 1000.0), ('volume', '2026-01-05 12:00', NULL, 1010.0), ('volume', '2026-10-31 12:00', NULL, 1300.0), " +
                 "('volume', '2026-11-01 12:00', NULL, 1310.0), ('flow', '2026-11-01 12:00', NULL, 1.5), ('volume', '2026-11-02 10:00', NULL, 1320.0), ('flow', '2026-11-02 10:00', 2, NULL), " +
-                "('volume', '2026-11-02 12:00', NULL, 1325.0), ('volume', '2026-11-03 12:00', NULL, 1340.0), ('flow', '2026-11-03 12:00', NULL, 1.0)) AS r(key, t, l, d)");
+                "('volume', '2026-11-02 12:00', NULL, 1325.0), ('volume', '2026-11-03 12:00', NULL, 1340.0), ('flow', '2026-11-03 12:00', NULL, 1.0), ('volume', '2026-12-05 12:00', 1400, NULL)) AS r(key, t, l, d)");
             form = Ui.Open(new frmData());
         }
 
@@ -76,19 +76,24 @@ namespace fms_monitoring.Tests
             // January steps back to December of the year before.
             Search("Ngày", new DateTime(2026, 1, 1), new DateTime(2026, 1, 31));
             Assert.Equal(new[] { "10" }, Ui.Column(form, 3));
+
+            // A range across the year end keeps the days of both years.
+            Search("Ngày", new DateTime(2025, 12, 1), new DateTime(2026, 1, 31));
+            Assert.Equal(new[] { "10", "10" }, Ui.Column(form, 3));
         }
 
         [Fact]
         public void MonthViewGivesEachMonthsConsumptionOrSaysThereIsNoMonthBefore()
         {
             Search("Tháng", new DateTime(2026, 1, 1), new DateTime(2026, 12, 31));
-            Assert.Equal(new[] { "40", "290", "10" }, Ui.Column(form, 3));
-            Assert.Equal("Kết quả: 3", Ui.Get<Label>(form, "lblResult").Text);
+            Assert.Equal(new[] { "60", "40", "290", "10" }, Ui.Column(form, 3));
+            Assert.Equal("Kết quả: 4", Ui.Get<Label>(form, "lblResult").Text);
 
             using (Answer answer = new Answer())
             {
                 Search("Tháng", new DateTime(2025, 1, 1), new DateTime(2025, 12, 31));
                 Assert.Equal(new[] { "Không có dữ liệu tháng trước." }, answer.Texts);
+                Assert.Empty(Ui.Column(form, 3));
             }
         }
 
@@ -98,6 +103,8 @@ namespace fms_monitoring.Tests
             Checkout(new DateTime(2026, 11, 1), new DateTime(2026, 11, 3));
             Assert.Equal(new[] { "Số đọc đầu", "Số đọc cuối", "Tổng thể tích tiêu thụ" }, Ui.Column(form, 2));
             Assert.Equal(new[] { "1310", "1340", "30" }, Ui.Column(form, 3));
+            Checkout(new DateTime(2025, 12, 31), new DateTime(2026, 1, 5));
+            Assert.Equal(new[] { "1000", "1010", "10" }, Ui.Column(form, 3));
 
             using (Answer answer = new Answer())
             {
