@@ -419,16 +419,16 @@ namespace fms_monitoring
                 CRUD.cmd.Parameters.Clear();
                 CRUD.cmd.Parameters.AddWithValue("@deviceName", deviceName);
                 DataTable dt = CRUD.PerformCRUD(CRUD.cmd);
-                double valueMaxLastMonth;
+                double valueMaxLastYear;
                 if (dt.Rows[0][3] != null)
                 {
-                    valueMaxLastMonth = Convert.ToDouble(dt.Rows[0][3].ToString());
+                    valueMaxLastYear = Convert.ToDouble(dt.Rows[0][3].ToString());
                 }
                 else
                 {
-                    valueMaxLastMonth = 0;
+                    valueMaxLastYear = 0;
                 }
-                return valueMaxLastMonth;
+                return valueMaxLastYear;
             }
             catch
             {
@@ -555,10 +555,10 @@ namespace fms_monitoring
                 CRUD.cmd.Parameters.AddWithValue("@deviceName", deviceName);
                 DataTable dt = CRUD.PerformCRUD(CRUD.cmd);
 
-                string startTime = dt.Rows[0][0].ToString();
-                double startVolume = Convert.ToDouble(dt.Rows[0][3].ToString());
+                string endTime = dt.Rows[0][0].ToString();
+                double endVolume = Convert.ToDouble(dt.Rows[0][3].ToString());
 
-                return (startTime, startVolume);
+                return (endTime, endVolume);
             }
             catch
             {
