@@ -240,7 +240,7 @@ namespace fms_monitoring
                 double maxValueLastYear = GetValueMaxLastYear(deviceName, (yearStart));
 
                 //load dữ liệu mỗi lần nhấn nút tìm kiếm
-                string sql1 = "SELECT " +
+                string sqlDetail = "SELECT " +
                                     "(SELECT TO_TIMESTAMP(ts/1000)), " +
                                     "(SELECT name FROM device WHERE name = @deviceName)," +
                                     "MAX(CASE WHEN key = 'flow' THEN (SELECT SUM(sum) FROM (VALUES (long_v), (dbl_v)) AS clnSum(sum)) END) AS flow, " +
@@ -256,7 +256,7 @@ namespace fms_monitoring
                 // Day view: DISTINCT ON the date with time descending keeps the last volume
                 // reading of each day. Year and month are tested together as year * 12 + month, so a
                 // range from Nov 2023 to Feb 2024 keeps all four months.
-                string sql2 = "SELECT " +
+                string sqlDay = "SELECT " +
                                     "DISTINCT ON((SELECT TO_TIMESTAMP(ts / 1000)) ::DATE) " +
                                     "(SELECT TO_TIMESTAMP (ts/1000)), " +
                                     "(SELECT name FROM device WHERE name = @deviceName)," +
@@ -284,7 +284,7 @@ namespace fms_monitoring
                 // Month view: the maximum volume (long_v plus dbl_v, as in the other queries) per
                 // calendar month, using only the year bounds. This works because a cumulative
                 // volume's maximum is its month-end value.
-                string sql4 = "SELECT " +
+                string sqlMonth = "SELECT " +
                                     "DATE_TRUNC('mon', TO_TIMESTAMP(ts/1000)) AS truncated_day, " +
                                     "(SELECT name FROM device WHERE name = @deviceName)," +
                                     "(SELECT REPLACE(key, 'volume', 'Thể tích (m³)') AS clnType), " +
@@ -307,15 +307,15 @@ namespace fms_monitoring
                 //kiểm tra combobox dữ liệu hiển thị
                 if (cBoxViewDataBy.SelectedItem.ToString() == "Chi tiết")
                 {
-                    LoadData(sql1, deviceName, maxValueLastMonth, maxValueLastYear);
+                    LoadData(sqlDetail, deviceName, maxValueLastMonth, maxValueLastYear);
                 }
                 else if (cBoxViewDataBy.SelectedItem.ToString() == "Ngày")
                 {
-                    LoadData(sql2, deviceName, maxValueLastMonth, maxValueLastYear);
+                    LoadData(sqlDay, deviceName, maxValueLastMonth, maxValueLastYear);
                 }
                 else if (cBoxViewDataBy.SelectedItem.ToString() == "Tháng")
                 {
-                    LoadData(sql4, deviceName, maxValueLastMonth, maxValueLastYear);
+                    LoadData(sqlMonth, deviceName, maxValueLastMonth, maxValueLastYear);
                 }
             }
             catch
