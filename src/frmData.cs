@@ -221,7 +221,7 @@ namespace fms_monitoring
                 grbInvoice.Enabled = false;
 
                 ////lấy giá trị đồng hồ đo ID theo tên đồng hồ đo
-                string deviceName = cBoxMeterID.Text.ToString();
+                string deviceName = cBoxMeterID.Text;
 
                 ////lấy giá trị thời gian tìm kiếm
                 string timeStart = dtpStart.Value.Year.ToString() + "-" + dtpStart.Value.Month.ToString() + "-" + dtpStart.Value.Day.ToString() + " " + dtpStart.Value.Hour.ToString() + ":" + dtpStart.Value.Minute.ToString() + ":" + dtpStart.Value.Second.ToString();
@@ -237,7 +237,7 @@ namespace fms_monitoring
 
                 //lấy giá trị thể tích lớn nhất ở tháng trước rồi trước đó 1 năm để so sánh
                 double maxValueLastMonth = GetValueMaxLastMonth(deviceName, monthStart, yearStart);
-                double maxValueLastYear = GetValueMaxLastYear(deviceName, (yearStart));
+                double maxValueLastYear = GetValueMaxLastYear(deviceName, yearStart);
 
                 //load dữ liệu mỗi lần nhấn nút tìm kiếm
                 string sqlDetail = "SELECT " +
@@ -448,7 +448,7 @@ namespace fms_monitoring
                 grbSearch.Enabled = false;
 
                 ////lấy giá trị đồng hồ đo ID theo tên đồng hồ đo
-                string deviceName = cBoxMeterID.Text.ToString();
+                string deviceName = cBoxMeterID.Text;
 
                 //lấy giá trị thời gian tìm kiếm
                 int dayStart = dtpStartCheckout.Value.Day;
