@@ -139,8 +139,7 @@ namespace fms_monitoring
             // unchanged.
             if (e.RowIndex != -1)
             {
-                DataGridView dgv = dgvDataTable;
-                account = Convert.ToString(dgv.CurrentRow.Cells[0].Value);
+                account = Convert.ToString(dgvDataTable.CurrentRow.Cells[0].Value);
                 btnUpdate.Text = "     Sửa (" + account + ")";
                 btnDelete.Text = "     Xóa (" + account + ")";
             }
@@ -162,15 +161,14 @@ namespace fms_monitoring
             }
             else
             {
-                DataGridView dgv = dgvDataTable;
                 // Values are passed in SELECT column order. NULL columns arrive as DBNull and
                 // become empty strings.
                 frmChangeAccount frm = new frmChangeAccount(
-                    dgv.CurrentRow.Cells[0].Value.ToString(),
-                    dgv.CurrentRow.Cells[1].Value.ToString(),
-                    dgv.CurrentRow.Cells[2].Value.ToString(),
-                    dgv.CurrentRow.Cells[3].Value.ToString(),
-                    dgv.CurrentRow.Cells[4].Value.ToString()
+                    dgvDataTable.CurrentRow.Cells[0].Value.ToString(),
+                    dgvDataTable.CurrentRow.Cells[1].Value.ToString(),
+                    dgvDataTable.CurrentRow.Cells[2].Value.ToString(),
+                    dgvDataTable.CurrentRow.Cells[3].Value.ToString(),
+                    dgvDataTable.CurrentRow.Cells[4].Value.ToString()
                 );
                 frm.Show();
             }
